@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class GameTests
+public class GameTests : SceneTest
 {
     [Fact]
     public void StartDealsTheBoardOntoTheBlocks()

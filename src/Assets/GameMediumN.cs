@@ -61,6 +61,24 @@ public class GameMediumN : MonoBehaviour
             } while(duplicate);
         }
 
+        int inversions = 0;
+        for(int a = 1; a < 25; a++)
+        {
+            for(int b = a + 1; b < 25; b++)
+            {
+                if(numbs[a] > numbs[b])
+                {
+                    inversions++;
+                }
+            }
+        }
+        if(inversions % 2 != 0)
+        {
+            int swap = numbs[1];
+            numbs[1] = numbs[2];
+            numbs[2] = swap;
+        }
+
         numbs[25] = 0;
 
         for(int c = 1; c < numbs.Length; c++)

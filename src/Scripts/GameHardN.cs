@@ -90,6 +90,21 @@ public class GameHardN : MonoBehaviour {
 			}
 		}
 		
+		//Swap the first two blocks when the inversions are odd, so that the puzzle can be solved
+		int inversions = 0;
+		for (int c = 1; c < 36; c++) {
+			for (int i = c + 1; i < 36; i++) {
+				if (numbs [c] > numbs [i]) {
+					inversions++;
+				}
+			}
+		}
+		if (inversions % 2 != 0) {
+			int swap = numbs [1];
+			numbs [1] = numbs [2];
+			numbs [2] = swap;
+		}
+		
 		numbs [36] = 0;
 		
 		//Set UI

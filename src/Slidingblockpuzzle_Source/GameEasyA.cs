@@ -58,6 +58,19 @@ public class GameEasyA : MonoBehaviour {
 				}
 			} while(duplicate);
 		}
+		int inversions = 0;
+		for (int i = 1; i < 16; i++) {
+			for (int j = i + 1; j < 16; j++) {
+				if (numbs [i] > numbs [j]) {
+					inversions++;
+				}
+			}
+		}
+		if (inversions % 2 != 0) {
+			int swap = numbs [1];
+			numbs [1] = numbs [2];
+			numbs [2] = swap;
+		}
 		numbs [16] = 0;
 
 		for (int i = 1; i < numbs.Length; i++) {
