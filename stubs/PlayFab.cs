@@ -38,6 +38,9 @@ namespace PlayFab
         private static Dictionary<string, PlayFabPlayer> players = new Dictionary<string, PlayFabPlayer>();
         private static PlayFabPlayer signedIn;
 
+        // Not PlayFab's: the endpoints that fail after the sign-in, as when the network is down.
+        public static List<string> unreachable = new List<string>();
+
         // Not PlayFab's: the player of that device, made when the device is new.
         public static PlayFabPlayer Player(string androidDeviceId)
         {
@@ -67,7 +70,7 @@ namespace PlayFab
 
         public static void GetAccountInfo(GetAccountInfoRequest request, Action<GetAccountInfoResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (NotSignedIn(errorCallback, "/Client/GetAccountInfo"))
+            if (Refused(errorCallback, "/Client/GetAccountInfo"))
             {
                 return;
             }
@@ -77,7 +80,7 @@ namespace PlayFab
 
         public static void GetPlayerProfile(GetPlayerProfileRequest request, Action<GetPlayerProfileResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
         {
-            if (NotSignedIn(errorCallback, "/Client/GetPlayerProfile"))
+            if (Refused(errorCallback, "/Client/GetPlayerProfile"))
             {
                 return;
             }
@@ -91,7 +94,7 @@ namespace PlayFab
 
         public static void GetUserInventory(GetUserInventoryRequest request, Action<GetUserInventoryResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (NotSignedIn(errorCallback, "/Client/GetUserInventory"))
+            if (Refused(errorCallback, "/Client/GetUserInventory"))
             {
                 return;
             }
@@ -104,13 +107,17 @@ namespace PlayFab
             resultCallback(new GetUserInventoryResult { Inventory = inventory, VirtualCurrency = currency });
         }
 
-        private static bool NotSignedIn(Action<PlayFabError> errorCallback, string apiEndpoint)
+        private static bool Refused(Action<PlayFabError> errorCallback, string apiEndpoint)
         {
             if (signedIn == null)
             {
                 Fail(errorCallback, apiEndpoint, "Must be logged in to call this method");
             }
-            return signedIn == null;
+            else if (unreachable.Contains(apiEndpoint))
+            {
+                Fail(errorCallback, apiEndpoint, "Cannot resolve destination host");
+            }
+            return signedIn == null || unreachable.Contains(apiEndpoint);
         }
 
         private static void Fail(Action<PlayFabError> errorCallback, string apiEndpoint, string errorMessage)

@@ -22,6 +22,7 @@ public class LoginTests : SceneTest
 
     [Theory]
     [InlineData("DE", 0, "consent")]
+    [InlineData("GB", 0, "consent")]
     [InlineData("DE", 1, "mainmenu")]
     [InlineData("US", 0, "mainmenu")]
     [InlineData(null, 0, "mainmenu")]
@@ -56,6 +57,24 @@ public class LoginTests : SceneTest
             scene.Click("Start");
         });
         Assert.DoesNotContain("AdMob", shown);
+    }
+
+    // The profile lost: no consent is known, the inventory is still read. The inventory lost: the consent still holds.
+    [Theory]
+    [InlineData("/Client/GetPlayerProfile", "mainmenu", true)]
+    [InlineData("/Client/GetUserInventory", "consent", false)]
+    public void AFailedRequestAfterTheSignInStillAsksForTheNextSceneOnce(string endpoint, string scene, bool noAds)
+    {
+        NewDevice("DE").ItemIds.Add("remove");
+        PlayFabClientAPI.unreachable.Add(endpoint);
+
+        Login login = Program.StartLogin();
+        Assert.Equal(new[] { scene }, SceneManager.asked);
+        Assert.Equal(noAds, login.noAds);
+
+        login.emailLogin = true;
+        Engine.Frame();
+        Assert.Equal(new[] { scene }, SceneManager.asked);
     }
 
     [Fact]

@@ -21,6 +21,7 @@ public abstract class SceneTest
             UnityEngine.Object.Destroy(login.gameObject);
         }
         SceneManager.asked.Clear();
+        PlayFab.PlayFabClientAPI.unreachable.Clear();
         PlayerPrefs.SetInt("countStart", 0);
         PlayerPrefs.SetInt("consent", 0);
     }

@@ -43,7 +43,7 @@ public class Login : MonoBehaviour
         "SI",
         "SE",
         "ES",
-        "UK"
+        "GB"
     };
 
     public bool consent;
@@ -113,7 +113,7 @@ public class Login : MonoBehaviour
                     ShowLocations = true
                 },
             },
-            ResultLocation, (error) => Debug.LogError(error.GenerateErrorReport())
+            ResultLocation, (error) => { Debug.LogError(error.GenerateErrorReport()); Get(); }
             , null, null);
     }
 
@@ -205,6 +205,12 @@ public class Login : MonoBehaviour
     private void OnGetFailure(PlayFabError error)
     {
         Debug.LogError(error.GenerateErrorReport());
+
+        if (!gameOn)
+        {
+            gameOn = true;
+            SceneManager.LoadScene(consent == true && PlayerPrefs.GetInt("consent") == 0 ? "consent" : "mainmenu");
+        }
     }
 
 }
