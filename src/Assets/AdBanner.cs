@@ -11,7 +11,5 @@ public class AdBanner : MonoBehaviour
             InterstitialAd interstitial = new InterstitialAd("YOUR_AD_UNIT_ID");
             interstitial.Show();
         }
-
-        PlayerPrefs.SetInt("countStart", 0);
     }
 }

@@ -119,6 +119,7 @@ if(numbs[i] == numbs[r-1])
     if(countStart >= 3  && findAds)
     {
     countStart = 0;
+    PlayerPrefs.SetInt("countStart",countStart);
     admob.ShowInter();
     }
     

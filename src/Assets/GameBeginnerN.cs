@@ -115,6 +115,7 @@ if(numbs[i] == numbs[r-1])
     if(countStart >= 3  && findAds)
     {
     countStart = 0;
+    PlayerPrefs.SetInt("countStart",countStart);
     admob.ShowInter();
     }
 

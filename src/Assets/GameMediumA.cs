@@ -117,6 +117,7 @@ public class GameMediumA : MonoBehaviour
         if(countStart >= 3 && findAds)
         {
             countStart = 0;
+            PlayerPrefs.SetInt("countStart", countStart);
             admob.ShowInter();
         }
 

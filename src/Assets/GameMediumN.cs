@@ -113,6 +113,7 @@ public class GameMediumN : MonoBehaviour
         if(countStart >= 3 && findAds)
         {
             countStart = 0;
+            PlayerPrefs.SetInt("countStart", countStart);
             admob.ShowInter();
         }
 

@@ -139,6 +139,7 @@ public class GameHardA : MonoBehaviour {
 		//Every 3 times of clicking replay
 		if (countStart >= 3 && findAds) {
 			countStart = 0;
+			PlayerPrefs.SetInt ("countStart", countStart);
 			admob.ShowInter ();
 		}
 

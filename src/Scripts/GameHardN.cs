@@ -133,6 +133,7 @@ public class GameHardN : MonoBehaviour {
 		//Every 3 times of clicking replay
 		if (countStart >= 3 && findAds) {
 			countStart = 0;
+			PlayerPrefs.SetInt ("countStart", countStart);
 			admob.ShowInter ();
 		}
 		

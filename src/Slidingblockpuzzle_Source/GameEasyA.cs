@@ -97,6 +97,7 @@ public class GameEasyA : MonoBehaviour {
 		}
 		if (countStart >= 3 && findAds) {
 			countStart = 0;
+			PlayerPrefs.SetInt ("countStart", countStart);
 			admob.ShowInter ();
 		}
 

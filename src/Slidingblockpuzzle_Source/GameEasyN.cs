@@ -93,6 +93,7 @@ public class GameEasyN : MonoBehaviour {
 		}
 		if (countStart >= 3 && findAds) {
 			countStart = 0;
+			PlayerPrefs.SetInt ("countStart", countStart);
 			admob.ShowInter ();
 		}
 
