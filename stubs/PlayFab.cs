@@ -112,12 +112,14 @@ namespace PlayFab
             if (signedIn == null)
             {
                 Fail(errorCallback, apiEndpoint, "Must be logged in to call this method");
+                return true;
             }
-            else if (unreachable.Contains(apiEndpoint))
+            if (unreachable.Contains(apiEndpoint))
             {
                 Fail(errorCallback, apiEndpoint, "Cannot resolve destination host");
+                return true;
             }
-            return signedIn == null || unreachable.Contains(apiEndpoint);
+            return false;
         }
 
         private static void Fail(Action<PlayFabError> errorCallback, string apiEndpoint, string errorMessage)
