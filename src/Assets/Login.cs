@@ -206,11 +206,7 @@ public class Login : MonoBehaviour
     {
         Debug.LogError(error.GenerateErrorReport());
 
-        if (!gameOn)
-        {
-            gameOn = true;
-            SceneManager.LoadScene(consent == true && PlayerPrefs.GetInt("consent") == 0 ? "consent" : "mainmenu");
-        }
+        GetInvent(new GetUserInventoryResult { Inventory = new List<ItemInstance>(), VirtualCurrency = new Dictionary<string, int>() });
     }
 
 }
