@@ -77,8 +77,8 @@ public class GameEasyA : MonoBehaviour {
 			GameObject block = GameObject.Find (i.ToString ());
 			blockImage [i] = block.GetComponent<Image> ();
 			blockImage [i].color = startColor;
-			GameObject canvas = GameObject.Find ("T" + i);
-			blockText [i] = canvas.GetComponent<Text> ();
+			GameObject textObject = GameObject.Find ("T" + i);
+			blockText [i] = textObject.GetComponent<Text> ();
 			tempInt = numbs [i];
 			GetAlphabets ();
 			blockText [i].text = tempString;

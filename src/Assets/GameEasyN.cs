@@ -75,8 +75,8 @@ public class GameEasyN : MonoBehaviour {
 			GameObject block = GameObject.Find (i.ToString ());
 			blockImage [i] = block.GetComponent<Image> ();
 			blockImage [i].color = startColor;
-			GameObject canvas = GameObject.Find ("T" + i);
-			blockText [i] = canvas.GetComponent<Text> ();
+			GameObject textObject = GameObject.Find ("T" + i);
+			blockText [i] = textObject.GetComponent<Text> ();
 			blockText [i].text = numbs [i].ToString ();
 		}
 		blockImage [16].color = moveColor;

@@ -85,8 +85,8 @@ public class GameMediumA : MonoBehaviour
 
         for(int c = 1; c < numbs.Length; c++)
         {
-            GameObject gameObject = GameObject.Find(c.ToString());
-            blockImage[c] = gameObject.GetComponent<Image>();
+            GameObject block = GameObject.Find(c.ToString());
+            blockImage[c] = block.GetComponent<Image>();
             blockImage[c].color = startColor;
 
             GameObject TextObject = GameObject.Find("T" + c);
