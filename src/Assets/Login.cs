@@ -92,13 +92,11 @@ public class Login : MonoBehaviour
         PlayFabId = result.PlayFabId;
         ID = PlayFabId;
 
-        var request5 = new GetAccountInfoRequest();
+        var request = new GetAccountInfoRequest();
 
-        PlayFabClientAPI.GetAccountInfo(request5, resultemail =>
+        PlayFabClientAPI.GetAccountInfo(request, resultemail =>
         {
-            string _email;
             _email = resultemail.AccountInfo.PrivateInfo.Email;
-            this._email = _email;
         }, errorname =>
         {
             Debug.Log(errorname.GenerateErrorReport());
@@ -119,8 +117,7 @@ public class Login : MonoBehaviour
 
     void ResultLocation(GetPlayerProfileResult locationresult)
     {
-        List<LocationModel> allLocations = new List<LocationModel>();
-        allLocations = locationresult.PlayerProfile.Locations;
+        List<LocationModel> allLocations = locationresult.PlayerProfile.Locations;
         foreach (var eachLocation in allLocations)
         {
             country = eachLocation.CountryCode.ToString();
@@ -140,9 +137,9 @@ public class Login : MonoBehaviour
     private void Get() 
     { 
 
-        var request2 = new GetUserInventoryRequest(); 
+        var request = new GetUserInventoryRequest(); 
         PlayFabClientAPI.GetUserInventory( 
-                        request2, GetInvent, OnGetFailure);
+                        request, GetInvent, OnGetFailure);
 
     }
 
@@ -150,9 +147,7 @@ public class Login : MonoBehaviour
     public void GetInvent(GetUserInventoryResult inventory)
     {
 
-        List<ItemInstance> allInventory = new List<ItemInstance>();
-
-        allInventory = inventory.Inventory;
+        List<ItemInstance> allInventory = inventory.Inventory;
         foreach (var eachInventory in allInventory)
         {
             if(eachInventory.ItemId == "remove")
